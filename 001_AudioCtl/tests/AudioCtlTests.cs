@@ -93,6 +93,7 @@ namespace AudioCtl.Tests
 		}
 
 		// Mono does not route TestEvent to its provider, so the provider is created as the runtime would.
+		// Each test disposes it: under Mono, a provider finalized at exit after the recorder aborts the process.
 		static _IAudioRecordEvents_Event Events(CAudioRecord recorder)
 		{
 			ComEventInterfaceAttribute events = (ComEventInterfaceAttribute)typeof(_IAudioRecordEvents_Event).GetCustomAttributes(typeof(ComEventInterfaceAttribute), false)[0];
@@ -110,10 +111,12 @@ namespace AudioCtl.Tests
 		public void TestEventReachesItsHandlerWhenARecordingStarts()
 		{
 			CAudioRecord recorder = new CAudioRecord();
+			_IAudioRecordEvents_Event events = Events(recorder);
 			int calls = 0;
-			Events(recorder).TestEvent += () => calls++;
+			events.TestEvent += () => calls++;
 
 			Record(recorder);
+			((IDisposable)events).Dispose();
 
 			Assert.Equal(1, calls);
 		}
@@ -132,6 +135,7 @@ namespace AudioCtl.Tests
 			Record(recorder);
 			events.TestEvent -= handler;
 			Record(recorder);
+			((IDisposable)events).Dispose();
 
 			Assert.Equal(3, first);
 			Assert.Equal(2, second);
@@ -148,6 +152,7 @@ namespace AudioCtl.Tests
 			events.TestEvent -= () => calls += 10;
 
 			Record(recorder);
+			((IDisposable)events).Dispose();
 
 			Assert.Equal(1, calls);
 		}
@@ -164,6 +169,7 @@ namespace AudioCtl.Tests
 			events.TestEvent += handler;
 
 			Record(recorder);
+			((IDisposable)events).Dispose();
 
 			Assert.Equal(1, calls);
 		}
