@@ -45,6 +45,5 @@ unsigned int waveOutGetDevCaps(size_t id, WAVEOUTCAPS *caps, unsigned int size)
         return 2; /* MMSYSERR_BADDEVICEID */
     memset(caps, 0, sizeof(WAVEOUTCAPS));
     memcpy(caps->szPname, name, length < 31 ? length : 31);
-    caps->wChannels = 2;
     return 0;
 }
