@@ -313,6 +313,7 @@ namespace LorsaZo
 					// caught at the bottom and hands over to the next source.
 					RegistryKey rkSounds = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Applets\Volume Control\", true); 
 					string[] arrayOfSounds = rkSounds.GetSubKeyNames();
+					rkSounds.Close();
 					for(int i=0;i<arrayOfSounds.Length;i++)
 					{
 						// Registry lists also carry DirectSound and Default entries, which are not
@@ -340,6 +341,7 @@ namespace LorsaZo
 							{
 								RegistryKey rkSoundMapper = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\MultiMedia\Sound Mapper\"); 
 								string currentPlaybackSoundDevice = Convert.ToString(rkSoundMapper.GetValue("Playback"));
+								rkSoundMapper.Close();
 								if (!currentPlaybackSoundDevice.Contains("Virtual Cable") && !currentPlaybackSoundDevice.Contains("Modem") && !currentPlaybackSoundDevice.Contains("unebite"))
 								{
 									if (currentPlaybackSoundDevice.Length > 0)
@@ -393,6 +395,7 @@ namespace LorsaZo
 				{
 					RegistryKey rkSoundMapper = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\MultiMedia\Sound Mapper\"); 
 					string currentPlaybackSoundDevice = Convert.ToString(rkSoundMapper.GetValue("Playback"));
+					rkSoundMapper.Close();
 					// A current default that is itself excluded gives nothing usable. The user
 					// gets the manual steps instead of an empty list.
 					if (currentPlaybackSoundDevice.Contains("Virtual Cable") || currentPlaybackSoundDevice.Contains("Modem") || currentPlaybackSoundDevice.Contains("unebite"))
@@ -409,6 +412,10 @@ namespace LorsaZo
 						if(comboBox1.Items.Count > 0)
 						{
 							comboBox1.SelectedIndex = 0;
+						}
+						else
+						{
+							GetAudioDevicesToChooseFromWin98();
 						}
 					}
 				}
@@ -431,8 +438,9 @@ namespace LorsaZo
 			{
 				try
 				{
-					RegistryKey rkSounds = Registry.LocalMachine.CreateSubKey(@"Software\ClASSES\CLSID\{E0F158E1-CB04-11d0-BD4E-00A0C911CE86}\InstanceCm\"); 
+					RegistryKey rkSounds = Registry.LocalMachine.OpenSubKey(@"Software\ClASSES\CLSID\{E0F158E1-CB04-11d0-BD4E-00A0C911CE86}\InstanceCm\"); 
 					string[] arrayOfSounds = rkSounds.GetSubKeyNames();
+					rkSounds.Close();
 					for(int i=0;i<arrayOfSounds.Length;i++)
 					{
 						bool foundDirectSound = arrayOfSounds[i].StartsWith("DirectSound");
@@ -541,8 +549,8 @@ namespace LorsaZo
 					{
 						//set it to "" (from above)
 					}
-					// SelectedItem is null when the list is empty. The resulting exception lands
-					// in the catch below, so nothing is written and no message appears.
+					// SelectedItem is null when the list is empty. The resulting exception is passed
+					// on to the outer catch, so nothing is written and the message appears.
 					rkSoundMapper.SetValue("Playback", (string)comboBox1.SelectedItem.ToString());
 					if (string.IsNullOrEmpty(origRecordSetting))
 					{
@@ -553,13 +561,15 @@ namespace LorsaZo
 						rkSoundMapper.SetValue("Record", (string)origRecordSetting);
 					}
 					rkSoundMapper.SetValue("PreferredOnly", (int)1);
-					// The count is copied from the machine-wide key. It becomes 0 when that key
-					// cannot be opened or created, when the value is missing, or when the value is
-					// not a DWORD.
+					// The count is copied from the machine-wide key, opened for reading only. It
+					// becomes 0 when that key is missing, when the value is missing, or when the
+					// value is not a DWORD.
 					rkSoundMapper.SetValue("SetupPreferredAudioDevicesCount", (int)GetPreferredAudioDevicesCount());
+					rkSoundMapper.Close();
 				}  
 				catch(Exception)
 				{
+					throw;
 				}
 				finally
 				{
@@ -581,8 +591,9 @@ namespace LorsaZo
 			perm.Assert();
 			try
 			{
-				RegistryKey rkControl = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Control\MediaResources\SetupPreferredAudioDevices\"); 
+				RegistryKey rkControl = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\MediaResources\SetupPreferredAudioDevices\"); 
 				tempDeviceCount = (int)rkControl.GetValue("SetupPreferredAudioDevicesCount");
+				rkControl.Close();
 			}  
 			catch(Exception)
 			{

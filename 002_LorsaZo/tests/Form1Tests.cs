@@ -40,13 +40,22 @@ namespace LorsaZo.Tests
 
 		static ComboBox List(Form form) => (ComboBox)form.Controls.Find("comboBox1", true)[0];
 
+		// Title of the message box that the last RunMain closed.
+		string message;
+
 		// Runs Main with the devices the winmm stand-in reports; choose acts on the shown window.
-		static bool RunMain(string devices, Action<Form> choose = null)
+		bool RunMain(string devices, Action<Form> choose = null)
 		{
 			Environment.SetEnvironmentVariable("STUB_AUDIO_DEVICES", devices);
 			bool shown = false;
 			EventHandler idle = (s, e) =>
 			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !(f is Form1));
+				if (box != null)
+				{
+					message = box.Text;
+					box.Close();
+				}
 				Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
 				if (form == null || shown)
 					return;
@@ -118,6 +127,7 @@ namespace LorsaZo.Tests
 			Assert.True(RunMain("Options;HD Modem;Virtual Cable 2;unebite", form => listed = List(form).Items.Count));
 
 			Assert.Equal(0, listed);
+			Assert.Equal("Soundcard Not Set Properly", message);
 			Assert.Empty(Mapper.GetValueNames());
 		}
 
