@@ -191,7 +191,7 @@ namespace AudioCtl {
             // surfaces here as an exception, before any sink is advised.
             System.Guid EventGuid = new System.Guid("{57983C84-ECB2-4E96-BD1D-8360551E6A23}");
             m_ConnectionPointContainer.FindConnectionPoint(ref EventGuid, out pCP);
-            m_ConnectionPoint = ((System.Runtime.InteropServices.ComTypes.IConnectionPoint)(pCP));
+            m_ConnectionPoint = pCP;
             // Each new connection point gets a new empty list, matching the null reset done on the
             // last removal.
             m_aEventSinkHelpers = new System.Collections.ArrayList();

@@ -82,9 +82,7 @@ namespace LorsaZo
 
 			// This must follow InitializeComponent, which sets a fixed 5x13 base size. Recomputing
 			// it from the actual font lets the fixed-size layout scale with the system font.
-			SizeF AutoScaleSize = GetAutoScaleSize(this.Font);
-
-			this.AutoScaleBaseSize = AutoScaleSize.ToSize();
+			this.AutoScaleBaseSize = GetAutoScaleSize(this.Font).ToSize();
 			this.AutoScale = true;
 		}
 
@@ -261,11 +259,8 @@ namespace LorsaZo
 			{
 				try
 				{
-					IntPtr ip = (IntPtr) i; 
 					WaveOutCaps woc = new WaveOutCaps(); 
-					IntPtr handle = Marshal.AllocHGlobal (Marshal.SizeOf (woc));
-					Marshal.StructureToPtr (woc, handle, true);
-					waveOutGetDevCaps(ip, out woc, (uint) Marshal.SizeOf (woc)); 
+					waveOutGetDevCaps((IntPtr) i, out woc, (uint) Marshal.SizeOf (woc)); 
 					// The same exclusion list appears in the registry-based methods below, so keep
 					// them in step. Contains is ordinal and case-sensitive, and only "Options"
 					// must match exactly.
@@ -277,7 +272,6 @@ namespace LorsaZo
 					{
 						this.comboBox1.Items.Add(woc.szPname);
 					}
-					Marshal.FreeHGlobal (handle);
 				}
 				catch
 				{
@@ -551,26 +545,22 @@ namespace LorsaZo
 					}
 					// SelectedItem is null when the list is empty. The resulting exception is passed
 					// on to the outer catch, so nothing is written and the message appears.
-					rkSoundMapper.SetValue("Playback", (string)comboBox1.SelectedItem.ToString());
+					rkSoundMapper.SetValue("Playback", comboBox1.SelectedItem.ToString());
 					if (string.IsNullOrEmpty(origRecordSetting))
 					{
-						rkSoundMapper.SetValue("Record", (string)comboBox1.SelectedItem.ToString());
+						rkSoundMapper.SetValue("Record", comboBox1.SelectedItem.ToString());
 					}
 					else
 					{
-						rkSoundMapper.SetValue("Record", (string)origRecordSetting);
+						rkSoundMapper.SetValue("Record", origRecordSetting);
 					}
-					rkSoundMapper.SetValue("PreferredOnly", (int)1);
+					rkSoundMapper.SetValue("PreferredOnly", 1);
 					// The count is copied from the machine-wide key, opened for reading only. It
 					// becomes 0 when that key is missing, when the value is missing, or when the
 					// value is not a DWORD.
-					rkSoundMapper.SetValue("SetupPreferredAudioDevicesCount", (int)GetPreferredAudioDevicesCount());
+					rkSoundMapper.SetValue("SetupPreferredAudioDevicesCount", GetPreferredAudioDevicesCount());
 					rkSoundMapper.Close();
 				}  
-				catch(Exception)
-				{
-					throw;
-				}
 				finally
 				{
 					CodeAccessPermission.RevertAssert();
