@@ -30,7 +30,7 @@ namespace LorsaZo
 			[MarshalAs( UnmanagedType.ByValTStr, SizeConst=32 )]public string szPname; 
 			public uint   dwFormats; 
 			public ushort wChannels; 
-			public ushort wReserverd1; 
+			public ushort wReserved1; 
 			public uint   dwSupport; 
 		}
 
@@ -484,15 +484,15 @@ namespace LorsaZo
 		{
 			try
 			{
-				int winInt2;
+				int windowHandle;
 				// FindWindow needs an exact title match and returns 0 when no such window exists.
-				winInt2 = FindWindow(null, "DaldeLor v2.0.5.0");
-				if (winInt2 != 0)
+				windowHandle = FindWindow(null, "DaldeLor v2.0.5.0");
+				if (windowHandle != 0)
 				{
 					// The close is requested through the system menu first, then WM_DESTROY is
 					// sent in case that request did not close the window.
-					SendMessage(winInt2, WM_SYSCOMMAND, SC_CLOSE, 0);
-					SendMessage(winInt2, WM_DESTROY, 0, 0);
+					SendMessage(windowHandle, WM_SYSCOMMAND, SC_CLOSE, 0);
+					SendMessage(windowHandle, WM_DESTROY, 0, 0);
 				}
 			}  
 			catch
@@ -629,10 +629,10 @@ namespace LorsaZo
 			string winTitle = "DaldeLor Console";
 			try
 			{
-				int winInt2;
-				winInt2 = FindWindow(null, winTitle);
+				int windowHandle;
+				windowHandle = FindWindow(null, winTitle);
 				// A zero handle means no window with this exact title is open.
-				if (winInt2 == 0)
+				if (windowHandle == 0)
 				{
 					return false;
 				}
